@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Meldator.PersonalBoundary
+{
+    public interface IPersonalBoundaryAware
+    {
+        Transform GetTransform();
+        void EnterPersonalBoundary();
+        void ExitPersonalBoundary();
+    }
+}

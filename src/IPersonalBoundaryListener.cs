@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Meldator.PersonalBoundary
+{
+    public interface IPersonalBoundaryListener<T> where T : MonoBehaviour
+    {
+        void EnterPersonalBoundary(T avatarThatEnteredBoundary);
+
+        void ExitPersonalBoundary(T objectThatExitedBoundary);
+    }
+}

@@ -1,0 +1,96 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Meldator.PersonalBoundary
+{
+    public class PersonalBoundaryManager
+    {
+        private readonly PersonalBoundrySettings personalBoundarySettings;
+        private readonly Transform personalBoundaryOrigin;
+
+        private readonly HashSet<IPersonalBoundaryAware> itemsInBoundary = new HashSet<IPersonalBoundaryAware>();
+        private readonly List<IPersonalBoundaryAware> itemsEffectedByPersonalBoundaries = new List<IPersonalBoundaryAware>();
+
+        public PersonalBoundaryManager(PersonalBoundrySettings personalBoundarySettings, Transform personalBoundaryOrigin)
+        {
+            this.personalBoundarySettings = personalBoundarySettings;
+            this.personalBoundaryOrigin = personalBoundaryOrigin;
+        }
+
+        public void Tick()
+        {
+            if (personalBoundarySettings.enabled)
+            {
+                // removes flicker
+                var hideDistance = personalBoundarySettings.range * (1.0f - personalBoundarySettings.flickerMargin);
+                var showDistance = personalBoundarySettings.range * (1.0f + personalBoundarySettings.flickerMargin);
+
+                var hideDistanceSquared = hideDistance * hideDistance;
+                var showDistanceSquared = showDistance * showDistance;
+
+                Vector3 personalBoundaryOriginPosition = personalBoundaryOrigin.position;
+
+                for (int i = 0; i < itemsEffectedByPersonalBoundaries.Count; i++)
+                {
+                    IPersonalBoundaryAware g = itemsEffectedByPersonalBoundaries[i];
+                    float distance = (personalBoundaryOriginPosition - g.GetTransform().position).sqrMagnitude;
+                    var shouldHide = distance < hideDistanceSquared;
+                    var shouldShow = distance > showDistanceSquared;
+
+                    if (personalBoundaryOrigin != g.GetTransform())
+                    {
+                        if (!ItemIsHidden(g) && shouldHide) HideItem(g);
+                        if (ItemIsHidden(g) && shouldShow) ShowItem(g);
+                    }
+                }
+            }
+            else
+            {
+                // remove hidden objects when the boundary is disabled
+                foreach (IPersonalBoundaryAware g in itemsInBoundary)
+                {
+                    g.ExitPersonalBoundary();
+                }
+
+                itemsInBoundary.Clear();
+            }
+        }
+
+        private bool ItemIsHidden(IPersonalBoundaryAware item)
+        {
+            return itemsInBoundary.Contains(item);
+        }
+
+        private void HideItem(IPersonalBoundaryAware item)
+        {
+            itemsInBoundary.Add(item);
+            item.EnterPersonalBoundary();
+        }
+
+        private void ShowItem(IPersonalBoundaryAware item)
+        {
+            itemsInBoundary.Remove(item);
+            item.ExitPersonalBoundary();
+        }
+
+        public void AddItemEffectedByPersonalBoundaries(IPersonalBoundaryAware item)
+        {
+            itemsEffectedByPersonalBoundaries.Add(item);
+        }
+
+        public void ClearItemsEffectedByPersonalBoundaries()
+        {
+            itemsEffectedByPersonalBoundaries.Clear();
+        }
+
+        public void RemoveItemEffectedByPersonalBoundaries(IPersonalBoundaryAware item)
+        {
+            itemsEffectedByPersonalBoundaries.Remove(item);
+        }
+
+        public List<IPersonalBoundaryAware> GetItemsEffectedByPersonalBoundaries()
+        {
+            return itemsEffectedByPersonalBoundaries;
+        }
+    }
+}
