@@ -76,12 +76,15 @@ namespace Meldator.PersonalBoundary.Tests
             Register(first);
             Register(second);
             TickAt(first, 0.1f);
+            TickAt(second, 0.2f);
             listener.calls.Clear();
 
             settings.enabled = false;
-            TickAt(second, 0.1f);
             manager.Tick();
-            Assert.Equal(new[] { ("exit", first) }, listener.calls);
+            manager.Tick();
+            Assert.Equal(2, listener.calls.Count);
+            Assert.Contains(("exit", first), listener.calls);
+            Assert.Contains(("exit", second), listener.calls);
         }
 
         [Fact]
