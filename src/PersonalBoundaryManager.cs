@@ -80,11 +80,18 @@ namespace Meldator.PersonalBoundary
 
         public void ClearItemsEffectedByPersonalBoundaries()
         {
+            foreach (IPersonalBoundaryAware item in itemsInBoundary)
+            {
+                item.ExitPersonalBoundary();
+            }
+
+            itemsInBoundary.Clear();
             itemsEffectedByPersonalBoundaries.Clear();
         }
 
         public void RemoveItemEffectedByPersonalBoundaries(IPersonalBoundaryAware item)
         {
+            if (ItemIsHidden(item)) ShowItem(item);
             itemsEffectedByPersonalBoundaries.Remove(item);
         }
 

@@ -88,22 +88,22 @@ namespace Meldator.PersonalBoundary.Tests
         }
 
         [Fact]
-        public void RemovedOrClearedItemsAreNoLongerTicked()
+        public void RemovedOrClearedItemsExitAndAreNoLongerTicked()
         {
             Avatar first = new Avatar();
             Avatar second = new Avatar();
             PersonalBoundaryAwareGameObject<Avatar> firstItem = Register(first);
             PersonalBoundaryAwareGameObject<Avatar> secondItem = Register(second);
             Assert.Equal(new IPersonalBoundaryAware[] { firstItem, secondItem }, manager.GetItemsEffectedByPersonalBoundaries());
+            TickAt(first, 0.1f);
 
             manager.RemoveItemEffectedByPersonalBoundaries(firstItem);
             Assert.Equal(new IPersonalBoundaryAware[] { secondItem }, manager.GetItemsEffectedByPersonalBoundaries());
-            TickAt(first, 0.1f);
-            Assert.Empty(listener.calls);
+            TickAt(second, 0.1f);
 
             manager.ClearItemsEffectedByPersonalBoundaries();
-            TickAt(second, 0.1f);
-            Assert.Empty(listener.calls);
+            manager.Tick();
+            Assert.Equal(new[] { ("enter", first), ("exit", first), ("enter", second), ("exit", second) }, listener.calls);
             Assert.Empty(manager.GetItemsEffectedByPersonalBoundaries());
         }
     }
