@@ -33,9 +33,9 @@ namespace Meldator.PersonalBoundary
                 for (int i = 0; i < itemsEffectedByPersonalBoundaries.Count; i++)
                 {
                     IPersonalBoundaryAware g = itemsEffectedByPersonalBoundaries[i];
-                    float distance = (personalBoundaryOriginPosition - g.GetTransform().position).sqrMagnitude;
-                    var shouldHide = distance < hideDistanceSquared;
-                    var shouldShow = distance > showDistanceSquared;
+                    float distanceSquared = (personalBoundaryOriginPosition - g.GetTransform().position).sqrMagnitude;
+                    var shouldHide = distanceSquared < hideDistanceSquared;
+                    var shouldShow = distanceSquared > showDistanceSquared;
 
                     if (personalBoundaryOrigin != g.GetTransform())
                     {
