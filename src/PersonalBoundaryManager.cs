@@ -32,24 +32,24 @@ namespace Meldator.PersonalBoundary
 
                 for (int i = 0; i < itemsEffectedByPersonalBoundaries.Count; i++)
                 {
-                    IPersonalBoundaryAware g = itemsEffectedByPersonalBoundaries[i];
-                    float distanceSquared = (personalBoundaryOriginPosition - g.GetTransform().position).sqrMagnitude;
+                    IPersonalBoundaryAware item = itemsEffectedByPersonalBoundaries[i];
+                    float distanceSquared = (personalBoundaryOriginPosition - item.GetTransform().position).sqrMagnitude;
                     var shouldHide = distanceSquared < hideDistanceSquared;
                     var shouldShow = distanceSquared > showDistanceSquared;
 
-                    if (personalBoundaryOrigin != g.GetTransform())
+                    if (personalBoundaryOrigin != item.GetTransform())
                     {
-                        if (!ItemIsHidden(g) && shouldHide) HideItem(g);
-                        if (ItemIsHidden(g) && shouldShow) ShowItem(g);
+                        if (!ItemIsHidden(item) && shouldHide) HideItem(item);
+                        if (ItemIsHidden(item) && shouldShow) ShowItem(item);
                     }
                 }
             }
             else
             {
                 // remove hidden objects when the boundary is disabled
-                foreach (IPersonalBoundaryAware g in itemsInBoundary)
+                foreach (IPersonalBoundaryAware item in itemsInBoundary)
                 {
-                    g.ExitPersonalBoundary();
+                    item.ExitPersonalBoundary();
                 }
 
                 itemsInBoundary.Clear();
